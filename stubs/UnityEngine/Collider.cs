@@ -1,0 +1,11 @@
+// Stand-in for Unity: only what this game calls.
+namespace UnityEngine
+{
+    /// <summary>
+    /// A shape that rays can hit while it is enabled.
+    /// </summary>
+    public class Collider : Component
+    {
+        public bool enabled = true;
+    }
+}

@@ -1,0 +1,13 @@
+// Stand-in for Unity: only what this game calls.
+namespace UnityEngine
+{
+    /// <summary>
+    /// Where a ray met a collider.
+    /// </summary>
+    public struct RaycastHit
+    {
+        public Vector3 point;
+        public float distance;
+        public Collider collider;
+    }
+}

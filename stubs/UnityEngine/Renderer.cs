@@ -1,0 +1,11 @@
+// Stand-in for Unity: only what this game calls.
+namespace UnityEngine
+{
+    /// <summary>
+    /// Draws its object with a material; here it only holds the material.
+    /// </summary>
+    public class Renderer : Component
+    {
+        public Material material;
+    }
+}

@@ -1,0 +1,11 @@
+// Stand-in for Unity: only what this game calls.
+namespace UnityEngine.UI
+{
+    /// <summary>
+    /// A picture on the HUD, filled from 0 to 1.
+    /// </summary>
+    public class Image : Behaviour
+    {
+        public float fillAmount = 1;
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for Unity: only what this game calls.
+namespace UnityEngine
+{
+    /// <summary>
+    /// Yielded by a coroutine to go on in the next frame.
+    /// </summary>
+    public class WaitForEndOfFrame
+    {
+    }
+}
