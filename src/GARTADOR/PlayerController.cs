@@ -199,9 +199,8 @@ namespace GARTADOR
             Health -= damage;
             mAudioSource.PlayOneShot(HitFleshSfx);
 
-            // Death needs health to drop strictly below zero. A hit that leaves exactly 0 keeps
-            // the player alive.
-            if(Health < 0)
+            // Death comes once health runs out: a hit that leaves exactly 0 kills too.
+            if(Health <= 0)
             {
                 Health = 0;
                 StartCoroutine(StartDeathAnimation());
@@ -401,8 +400,8 @@ namespace GARTADOR
                             MuzzleTrans.rotation * Quaternion.Euler(0, -90, 0));
             
             Rigidbody prb = obj.GetComponent<Rigidbody>();
-            // Spread only shifts world X, by 0 to SpreadAmount, so it always pushes to one side.
-            Vector3 spreadPush = MuzzleTrans.forward + new Vector3(Random.Range(0f, p.SpreadAmount), 0, 0);
+            // Spread shifts world X either way, by up to SpreadAmount.
+            Vector3 spreadPush = MuzzleTrans.forward + new Vector3(Random.Range(-p.SpreadAmount, p.SpreadAmount), 0, 0);
             prb.AddForce(spreadPush * p.Power);
 
             Projectiles[mActiveGun].CurrentMagazine--;

@@ -42,8 +42,8 @@ namespace GARTADOR
 
         public void StartMassSpawn()
         {
-            // The int overload excludes the maximum, so MaxSpawnCount itself never comes up.
-            int enemyCount = Random.Range(MinSpawnCount, MaxSpawnCount);
+            // The int overload excludes its maximum, so 1 is added to let MaxSpawnCount come up.
+            int enemyCount = Random.Range(MinSpawnCount, MaxSpawnCount + 1);
 
             for (int i=0;i<enemyCount;i++)
             {

@@ -162,6 +162,7 @@ namespace GARTADOR
         {
             GetComponent<AudioSource>().Play();
             TransmissionCompleted = true;
+            GameManager.instance.SignalGameOver(true);
         }
 
         private float GetConsumeAmount()
