@@ -1,17 +1,16 @@
 // Stand-in for Unity: only what this game calls.
 using System.Collections.Generic;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+/// <summary>
+/// Holds the animation parameters; it animates nothing.
+/// </summary>
+public class Animator : Behaviour
 {
-    /// <summary>
-    /// Holds the animation parameters; it animates nothing.
-    /// </summary>
-    public class Animator : Behaviour
-    {
-        private readonly Dictionary<string, bool> mBools = new Dictionary<string, bool>();
+    private readonly Dictionary<string, bool> mBools = new Dictionary<string, bool>();
 
-        public void SetBool(string name, bool value) => mBools[name] = value;
+    public void SetBool(string name, bool value) => mBools[name] = value;
 
-        public bool GetBool(string name) => mBools.GetValueOrDefault(name);
-    }
+    public bool GetBool(string name) => mBools.GetValueOrDefault(name);
 }

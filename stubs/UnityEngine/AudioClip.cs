@@ -1,10 +1,9 @@
 // Stand-in for Unity: only what this game calls.
-namespace UnityEngine
+namespace UnityEngine;
+
+/// <summary>
+/// A blank sound.
+/// </summary>
+public class AudioClip : Object
 {
-    /// <summary>
-    /// A blank sound.
-    /// </summary>
-    public class AudioClip : Object
-    {
-    }
 }

@@ -1,16 +1,15 @@
 // Stand-in for Unity: only what this game calls.
-namespace UnityEngine
+namespace UnityEngine;
+
+/// <summary>
+/// Plays nothing aloud; it keeps what it was last told to play.
+/// </summary>
+public class AudioSource : Behaviour
 {
-    /// <summary>
-    /// Plays nothing aloud; it keeps what it was last told to play.
-    /// </summary>
-    public class AudioSource : Behaviour
-    {
-        public bool isPlaying;
-        public AudioClip lastOneShot;
+    public bool isPlaying;
+    public AudioClip lastOneShot;
 
-        public void Play() => isPlaying = true;
+    public void Play() => isPlaying = true;
 
-        public void PlayOneShot(AudioClip clip) => lastOneShot = clip;
-    }
+    public void PlayOneShot(AudioClip clip) => lastOneShot = clip;
 }

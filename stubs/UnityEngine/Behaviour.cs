@@ -1,11 +1,10 @@
 // Stand-in for Unity: only what this game calls.
-namespace UnityEngine
+namespace UnityEngine;
+
+/// <summary>
+/// A component that can be switched off.
+/// </summary>
+public class Behaviour : Component
 {
-    /// <summary>
-    /// A component that can be switched off.
-    /// </summary>
-    public class Behaviour : Component
-    {
-        public bool enabled = true;
-    }
+    public bool enabled = true;
 }

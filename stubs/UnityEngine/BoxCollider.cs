@@ -1,44 +1,43 @@
 // Stand-in for Unity: only what this game calls.
 using System;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+/// <summary>
+/// A box of the given size around center, in its transform's space.
+/// </summary>
+public class BoxCollider : Collider
 {
+    public Vector3 center;
+    public Vector3 size = Vector3.one;
+
     /// <summary>
-    /// A box of the given size around center, in its transform's space.
+    /// Where along the ray it enters the box (slab test in the box's own space).
     /// </summary>
-    public class BoxCollider : Collider
+    internal bool Raycast(Ray ray, out float distance)
     {
-        public Vector3 center;
-        public Vector3 size = Vector3.one;
+        Vector3 origin = transform.InverseTransformPoint(ray.origin) - center;
+        Vector3 direction = transform.InverseTransformPoint(ray.origin + ray.direction) - center - origin;
+        float near = 0;
+        float far = float.PositiveInfinity;
 
-        /// <summary>
-        /// Where along the ray it enters the box (slab test in the box's own space).
-        /// </summary>
-        internal bool Raycast(Ray ray, out float distance)
+        for (int axis = 0; axis < 3; axis++)
         {
-            Vector3 origin = transform.InverseTransformPoint(ray.origin) - center;
-            Vector3 direction = transform.InverseTransformPoint(ray.origin + ray.direction) - center - origin;
-            float near = 0;
-            float far = float.PositiveInfinity;
-
-            for (int axis = 0; axis < 3; axis++)
+            float half = size[axis] / 2;
+            float first = (-half - origin[axis]) / direction[axis];
+            float second = (half - origin[axis]) / direction[axis];
+            if (direction[axis] == 0 && Math.Abs(origin[axis]) > half)
             {
-                float half = size[axis] / 2;
-                float first = (-half - origin[axis]) / direction[axis];
-                float second = (half - origin[axis]) / direction[axis];
-                if (direction[axis] == 0 && Math.Abs(origin[axis]) > half)
-                {
-                    far = -1;
-                }
-                else if (direction[axis] != 0)
-                {
-                    near = Math.Max(near, Math.Min(first, second));
-                    far = Math.Min(far, Math.Max(first, second));
-                }
+                far = -1;
             }
-
-            distance = near;
-            return near <= far;
+            else if (direction[axis] != 0)
+            {
+                near = Math.Max(near, Math.Min(first, second));
+                far = Math.Min(far, Math.Max(first, second));
+            }
         }
+
+        distance = near;
+        return near <= far;
     }
 }

@@ -1,11 +1,10 @@
 // Stand-in for Unity: only what this game calls.
-namespace UnityEngine
+namespace UnityEngine;
+
+/// <summary>
+/// A shape that rays can hit while it is enabled.
+/// </summary>
+public class Collider : Component
 {
-    /// <summary>
-    /// A shape that rays can hit while it is enabled.
-    /// </summary>
-    public class Collider : Component
-    {
-        public bool enabled = true;
-    }
+    public bool enabled = true;
 }

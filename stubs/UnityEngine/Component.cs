@@ -1,15 +1,14 @@
 // Stand-in for Unity: only what this game calls.
-namespace UnityEngine
+namespace UnityEngine;
+
+/// <summary>
+/// A part added to a game object.
+/// </summary>
+public class Component : Object
 {
-    /// <summary>
-    /// A part added to a game object.
-    /// </summary>
-    public class Component : Object
-    {
-        public GameObject gameObject { get; internal set; }
+    public GameObject gameObject { get; internal set; }
 
-        public Transform transform => gameObject.transform;
+    public Transform transform => gameObject.transform;
 
-        public T GetComponent<T>() => gameObject.GetComponent<T>();
-    }
+    public T GetComponent<T>() => gameObject.GetComponent<T>();
 }

@@ -1,13 +1,12 @@
 // Stand-in for Unity: only what this game calls.
 using System;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+/// <summary>
+/// The console.
+/// </summary>
+public static class Debug
 {
-    /// <summary>
-    /// The console.
-    /// </summary>
-    public static class Debug
-    {
-        public static void Log(object message) => Console.WriteLine(message);
-    }
+    public static void Log(object message) => Console.WriteLine(message);
 }

@@ -3,101 +3,100 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+/// <summary>
+/// The engine's loop, for the host: it holds the scene and runs its frames.
+/// </summary>
+public static class Engine
 {
+    internal static readonly List<GameObject> Objects = new List<GameObject>();
+    internal static readonly List<(MonoBehaviour Owner, IEnumerator Routine)> Coroutines = new List<(MonoBehaviour, IEnumerator)>();
+    internal static readonly List<(MonoBehaviour Owner, string Method, float Time, float Repeat)> Invokes = new List<(MonoBehaviour, string, float, float)>();
+    internal static readonly List<Object> Destroys = new List<Object>();
+
     /// <summary>
-    /// The engine's loop, for the host: it holds the scene and runs its frames.
+    /// Empties the scene and starts the clock again, as loading a new scene does.
     /// </summary>
-    public static class Engine
+    public static void Reset()
     {
-        internal static readonly List<GameObject> Objects = new List<GameObject>();
-        internal static readonly List<(MonoBehaviour Owner, IEnumerator Routine)> Coroutines = new List<(MonoBehaviour, IEnumerator)>();
-        internal static readonly List<(MonoBehaviour Owner, string Method, float Time, float Repeat)> Invokes = new List<(MonoBehaviour, string, float, float)>();
-        internal static readonly List<Object> Destroys = new List<Object>();
+        Objects.Clear();
+        Coroutines.Clear();
+        Invokes.Clear();
+        Destroys.Clear();
+        Time.time = 0;
+        Input.Release();
+    }
 
-        /// <summary>
-        /// Empties the scene and starts the clock again, as loading a new scene does.
-        /// </summary>
-        public static void Reset()
+    /// <summary>
+    /// One frame: Start where due, FixedUpdate, the physics step, Update, due invokes,
+    /// coroutines, then the frame's destroys.
+    /// </summary>
+    public static void RunFrame(float deltaTime)
+    {
+        Time.deltaTime = deltaTime;
+        Time.time += deltaTime;
+        Input.NextFrame();
+
+        foreach (MonoBehaviour behaviour in Running().Where(behaviour => !behaviour.mStarted))
         {
-            Objects.Clear();
-            Coroutines.Clear();
-            Invokes.Clear();
-            Destroys.Clear();
-            Time.time = 0;
-            Input.Release();
+            behaviour.mStarted = true;
+            behaviour.Call("Start");
         }
 
-        /// <summary>
-        /// One frame: Start where due, FixedUpdate, the physics step, Update, due invokes,
-        /// coroutines, then the frame's destroys.
-        /// </summary>
-        public static void RunFrame(float deltaTime)
+        List<MonoBehaviour> running = Running();
+        running.ForEach(behaviour => behaviour.Call("FixedUpdate"));
+        Live<Rigidbody>().ForEach(body => body.Step(deltaTime));
+        running.ForEach(behaviour => behaviour.Call("Update"));
+
+        foreach (var invoke in Invokes.ToArray())
         {
-            Time.deltaTime = deltaTime;
-            Time.time += deltaTime;
-            Input.NextFrame();
-
-            foreach (MonoBehaviour behaviour in Running().Where(behaviour => !behaviour.mStarted))
+            if (invoke.Time <= Time.time && Invokes.Remove(invoke))
             {
-                behaviour.mStarted = true;
-                behaviour.Call("Start");
-            }
-
-            List<MonoBehaviour> running = Running();
-            running.ForEach(behaviour => behaviour.Call("FixedUpdate"));
-            Live<Rigidbody>().ForEach(body => body.Step(deltaTime));
-            running.ForEach(behaviour => behaviour.Call("Update"));
-
-            foreach (var invoke in Invokes.ToArray())
-            {
-                if (invoke.Time <= Time.time && Invokes.Remove(invoke))
+                if (invoke.Repeat > 0)
                 {
-                    if (invoke.Repeat > 0)
-                    {
-                        Invokes.Add((invoke.Owner, invoke.Method, invoke.Time + invoke.Repeat, invoke.Repeat));
-                    }
+                    Invokes.Add((invoke.Owner, invoke.Method, invoke.Time + invoke.Repeat, invoke.Repeat));
+                }
 
-                    if (invoke.Owner.gameObject.activeInHierarchy)
-                    {
-                        invoke.Owner.Call(invoke.Method);
-                    }
+                if (invoke.Owner.gameObject.activeInHierarchy)
+                {
+                    invoke.Owner.Call(invoke.Method);
                 }
             }
-
-            foreach (var coroutine in Coroutines.ToArray())
-            {
-                if (!coroutine.Owner.gameObject.activeInHierarchy || !coroutine.Routine.MoveNext())
-                {
-                    Coroutines.Remove(coroutine);
-                }
-            }
-
-            Destroys.ForEach(Remove);
-            Destroys.Clear();
         }
 
-        internal static List<T> Live<T>()
+        foreach (var coroutine in Coroutines.ToArray())
         {
-            return Objects.Where(found => found.activeInHierarchy).SelectMany(found => found.mComponents).OfType<T>().ToList();
+            if (!coroutine.Owner.gameObject.activeInHierarchy || !coroutine.Routine.MoveNext())
+            {
+                Coroutines.Remove(coroutine);
+            }
         }
 
-        private static List<MonoBehaviour> Running() => Live<MonoBehaviour>().FindAll(behaviour => behaviour.enabled && behaviour.mAwoken);
+        Destroys.ForEach(Remove);
+        Destroys.Clear();
+    }
 
-        private static void Remove(Object target)
+    internal static List<T> Live<T>()
+    {
+        return Objects.Where(found => found.activeInHierarchy).SelectMany(found => found.mComponents).OfType<T>().ToList();
+    }
+
+    private static List<MonoBehaviour> Running() => Live<MonoBehaviour>().FindAll(behaviour => behaviour.enabled && behaviour.mAwoken);
+
+    private static void Remove(Object target)
+    {
+        target.mDestroyed = true;
+        if (target is GameObject gameObject)
         {
-            target.mDestroyed = true;
-            if (target is GameObject gameObject)
-            {
-                Objects.Remove(gameObject);
-                gameObject.transform.parent?.mChildren.Remove(gameObject.transform);
-                gameObject.mComponents.ForEach(component => component.mDestroyed = true);
-                gameObject.transform.mChildren.ForEach(child => Remove(child.gameObject));
-            }
-            else if (target is Component component)
-            {
-                component.gameObject.mComponents.Remove(component);
-            }
+            Objects.Remove(gameObject);
+            gameObject.transform.parent?.mChildren.Remove(gameObject.transform);
+            gameObject.mComponents.ForEach(component => component.mDestroyed = true);
+            gameObject.transform.mChildren.ToList().ForEach(child => Remove(child.gameObject));
+        }
+        else if (target is Component component)
+        {
+            component.gameObject.mComponents.Remove(component);
         }
     }
 }

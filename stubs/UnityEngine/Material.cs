@@ -1,11 +1,10 @@
 // Stand-in for Unity: only what this game calls.
-namespace UnityEngine
+namespace UnityEngine;
+
+/// <summary>
+/// A blank material with a colour.
+/// </summary>
+public class Material : Object
 {
-    /// <summary>
-    /// A blank material with a colour.
-    /// </summary>
-    public class Material : Object
-    {
-        public Color color;
-    }
+    public Color color;
 }

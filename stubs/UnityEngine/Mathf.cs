@@ -1,11 +1,10 @@
 // Stand-in for Unity: only what this game calls.
-namespace UnityEngine
+namespace UnityEngine;
+
+/// <summary>
+/// Float maths.
+/// </summary>
+public static class Mathf
 {
-    /// <summary>
-    /// Float maths.
-    /// </summary>
-    public static class Mathf
-    {
-        public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
-    }
+    public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
 }

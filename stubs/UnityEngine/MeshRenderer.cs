@@ -1,10 +1,9 @@
 // Stand-in for Unity: only what this game calls.
-namespace UnityEngine
+namespace UnityEngine;
+
+/// <summary>
+/// The renderer of a mesh.
+/// </summary>
+public class MeshRenderer : Renderer
 {
-    /// <summary>
-    /// The renderer of a mesh.
-    /// </summary>
-    public class MeshRenderer : Renderer
-    {
-    }
 }

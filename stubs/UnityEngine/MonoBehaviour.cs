@@ -1,52 +1,41 @@
 // Stand-in for Unity: only what this game calls.
-using System;
 using System.Collections;
-using System.Collections.Generic;
 using System.Reflection;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+/// <summary>
+/// A script: the engine calls its Awake, Start, FixedUpdate and Update by name, and runs its
+/// coroutines and invokes.
+/// </summary>
+public class MonoBehaviour : Behaviour
 {
+    internal bool mAwoken;
+    internal bool mStarted;
+
     /// <summary>
-    /// A script: the engine calls its Awake, Start, FixedUpdate and Update by name, and runs its
-    /// coroutines and invokes.
+    /// Runs the routine to its first yield now, and on from there once a frame.
     /// </summary>
-    public class MonoBehaviour : Behaviour
+    public void StartCoroutine(IEnumerator routine)
     {
-        private static readonly Dictionary<(Type, string), MethodInfo> mMethods = new Dictionary<(Type, string), MethodInfo>();
-
-        internal bool mAwoken;
-        internal bool mStarted;
-
-        /// <summary>
-        /// Runs the routine to its first yield now, and on from there once a frame.
-        /// </summary>
-        public void StartCoroutine(IEnumerator routine)
+        if (routine.MoveNext())
         {
-            if (routine.MoveNext())
-            {
-                Engine.Coroutines.Add((this, routine));
-            }
+            Engine.Coroutines.Add((this, routine));
         }
+    }
 
-        public void Invoke(string methodName, float time) => InvokeRepeating(methodName, time, 0);
+    public void Invoke(string methodName, float time) => InvokeRepeating(methodName, time, 0);
 
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            Engine.Invokes.Add((this, methodName, Time.time + time, repeatRate));
-        }
+    public void InvokeRepeating(string methodName, float time, float repeatRate)
+    {
+        Engine.Invokes.Add((this, methodName, Time.time + time, repeatRate));
+    }
 
-        public void CancelInvoke() => Engine.Invokes.RemoveAll(invoke => invoke.Owner == this);
+    public void CancelInvoke() => Engine.Invokes.RemoveAll(invoke => invoke.Owner == this);
 
-        internal void Call(string methodName)
-        {
-            var key = (GetType(), methodName);
-            if (!mMethods.TryGetValue(key, out MethodInfo method))
-            {
-                method = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                mMethods[key] = method;
-            }
-
-            method?.Invoke(this, BindingFlags.DoNotWrapExceptions, null, null, null);
-        }
+    internal void Call(string methodName)
+    {
+        MethodInfo method = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+        method?.Invoke(this, BindingFlags.DoNotWrapExceptions, null, null, null);
     }
 }

@@ -1,102 +1,68 @@
 // Stand-in for Unity: only what this game calls.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+/// <summary>
+/// Base of all the engine holds. A destroyed object compares equal to null.
+/// </summary>
+public class Object
 {
-    /// <summary>
-    /// Base of all the engine holds. A destroyed object compares equal to null.
-    /// </summary>
-    public class Object
+    public string name;
+
+    internal bool mDestroyed;
+
+    public static bool operator ==(Object a, Object b)
     {
-        public string name;
+        bool aIsNull = (object)a == null || a.mDestroyed;
+        bool bIsNull = (object)b == null || b.mDestroyed;
+        return aIsNull || bIsNull ? aIsNull == bIsNull : ReferenceEquals(a, b);
+    }
 
-        internal bool mDestroyed;
+    public static bool operator !=(Object a, Object b) => !(a == b);
 
-        public static bool operator ==(Object a, Object b)
+    /// <summary>
+    /// Destroys the object at the end of the frame.
+    /// </summary>
+    public static void Destroy(Object obj) => Engine.Destroys.Add(obj);
+
+    /// <summary>
+    /// Copies the original's game object with its components, their fields and its children;
+    /// references inside the copy point to the copy.
+    /// </summary>
+    public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent = null) where T : Object
+    {
+        GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
+        var copies = new Dictionary<Object, Object>();
+        GameObject copy = source.CloneTree(copies);
+
+        foreach (Object copied in copies.Values)
         {
-            bool aIsNull = (object)a == null || a.mDestroyed;
-            bool bIsNull = (object)b == null || b.mDestroyed;
-            return aIsNull || bIsNull ? aIsNull == bIsNull : ReferenceEquals(a, b);
+            CopyFields(copied, copies);
         }
 
-        public static bool operator !=(Object a, Object b) => !(a == b);
+        copy.transform.SetParent(parent);
+        copy.transform.position = position;
+        copy.transform.rotation = rotation;
+        copy.Wake();
+        return (T)copies[original];
+    }
 
-        /// <summary>
-        /// Destroys the object at the end of the frame.
-        /// </summary>
-        public static void Destroy(Object obj) => Engine.Destroys.Add(obj);
+    internal Object Copy() => (Object)MemberwiseClone();
 
-        /// <summary>
-        /// Copies the original's game object with its components, their fields and its children;
-        /// references inside the copy point to the copy.
-        /// </summary>
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent = null) where T : Object
+    private static void CopyFields(Object target, Dictionary<Object, Object> copies)
+    {
+        for (Type type = target.GetType(); type != null; type = type.BaseType)
         {
-            GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
-            var copies = new Dictionary<Object, Object>();
-            GameObject copy = source.CloneTree(copies);
-
-            foreach (Object component in copies.Values)
+            foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
             {
-                if (component is Component && !(component is Transform))
+                if (field.GetValue(target) is Object reference && copies.TryGetValue(reference, out Object copy))
                 {
-                    CopyFields(component, copies);
+                    field.SetValue(target, copy);
                 }
             }
-
-            copy.transform.SetParent(parent);
-            copy.transform.position = position;
-            copy.transform.rotation = rotation;
-            copy.Wake();
-            return (T)copies[original];
-        }
-
-        internal Object Copy() => (Object)MemberwiseClone();
-
-        private static void CopyFields(object target, Dictionary<Object, Object> copies)
-        {
-            for (Type type = target.GetType(); type != null; type = type.BaseType)
-            {
-                foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    field.SetValue(target, CopyValue(field.GetValue(target), copies));
-                }
-            }
-        }
-
-        private static object CopyValue(object value, Dictionary<Object, Object> copies)
-        {
-            if (value is Object reference)
-            {
-                return copies.TryGetValue(reference, out Object copy) ? copy : reference;
-            }
-
-            if (value is Array array)
-            {
-                var copy = (Array)array.Clone();
-                for (int i = 0; i < array.Length; i++)
-                {
-                    copy.SetValue(CopyValue(array.GetValue(i), copies), i);
-                }
-
-                return copy;
-            }
-
-            if (value is IList list)
-            {
-                var copy = (IList)Activator.CreateInstance(value.GetType());
-                foreach (object item in list)
-                {
-                    copy.Add(CopyValue(item, copies));
-                }
-
-                return copy;
-            }
-
-            return value;
         }
     }
 }

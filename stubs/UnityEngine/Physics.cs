@@ -1,26 +1,25 @@
 // Stand-in for Unity: only what this game calls.
-namespace UnityEngine
+namespace UnityEngine;
+
+/// <summary>
+/// Ray casts against the scene's enabled box colliders.
+/// </summary>
+public static class Physics
 {
     /// <summary>
-    /// Ray casts against the scene's enabled box colliders.
+    /// Finds the nearest enabled box the ray meets.
     /// </summary>
-    public static class Physics
+    public static bool Raycast(Ray ray, out RaycastHit hitInfo)
     {
-        /// <summary>
-        /// Finds the nearest enabled box the ray meets.
-        /// </summary>
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo)
+        hitInfo = new RaycastHit { distance = float.PositiveInfinity };
+        foreach (BoxCollider box in Engine.Live<BoxCollider>())
         {
-            hitInfo = new RaycastHit { distance = float.PositiveInfinity };
-            foreach (BoxCollider box in Engine.Live<BoxCollider>())
+            if (box.enabled && box.Raycast(ray, out float distance) && distance < hitInfo.distance)
             {
-                if (box.enabled && box.Raycast(ray, out float distance) && distance < hitInfo.distance)
-                {
-                    hitInfo = new RaycastHit { point = ray.origin + ray.direction * distance, distance = distance, collider = box };
-                }
+                hitInfo = new RaycastHit { point = ray.origin + ray.direction * distance, distance = distance, collider = box };
             }
-
-            return hitInfo.collider != null;
         }
+
+        return hitInfo.collider != null;
     }
 }

@@ -1,33 +1,32 @@
 // Stand-in for Unity: only what this game calls.
 using System;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+/// <summary>
+/// Random numbers from System.Random.
+/// </summary>
+public static class Random
 {
+    private static readonly System.Random mRandom = new System.Random();
+
     /// <summary>
-    /// Random numbers from System.Random.
+    /// From min up to, but not including, max.
     /// </summary>
-    public static class Random
+    public static int Range(int min, int max) => mRandom.Next(min, max);
+
+    /// <summary>
+    /// From min to max, both included.
+    /// </summary>
+    public static float Range(float min, float max) => min + (float)mRandom.NextDouble() * (max - min);
+
+    public static Vector2 insideUnitCircle
     {
-        private static readonly System.Random mRandom = new System.Random();
-
-        /// <summary>
-        /// From min up to, but not including, max.
-        /// </summary>
-        public static int Range(int min, int max) => mRandom.Next(min, max);
-
-        /// <summary>
-        /// From min to max, both included.
-        /// </summary>
-        public static float Range(float min, float max) => min + (float)mRandom.NextDouble() * (max - min);
-
-        public static Vector2 insideUnitCircle
+        get
         {
-            get
-            {
-                float angle = Range(0f, 2 * MathF.PI);
-                float radius = MathF.Sqrt(Range(0f, 1f));
-                return new Vector2(MathF.Cos(angle) * radius, MathF.Sin(angle) * radius);
-            }
+            float angle = Range(0f, 2 * MathF.PI);
+            float radius = MathF.Sqrt(Range(0f, 1f));
+            return new Vector2(MathF.Cos(angle) * radius, MathF.Sin(angle) * radius);
         }
     }
 }

@@ -1,13 +1,12 @@
 // Stand-in for Unity: only what this game calls.
-namespace UnityEngine
+namespace UnityEngine;
+
+/// <summary>
+/// Where a ray met a collider.
+/// </summary>
+public struct RaycastHit
 {
-    /// <summary>
-    /// Where a ray met a collider.
-    /// </summary>
-    public struct RaycastHit
-    {
-        public Vector3 point;
-        public float distance;
-        public Collider collider;
-    }
+    public Vector3 point;
+    public float distance;
+    public Collider collider;
 }

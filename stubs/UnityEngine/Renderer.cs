@@ -1,11 +1,10 @@
 // Stand-in for Unity: only what this game calls.
-namespace UnityEngine
+namespace UnityEngine;
+
+/// <summary>
+/// Draws its object with a material; here it only holds the material.
+/// </summary>
+public class Renderer : Component
 {
-    /// <summary>
-    /// Draws its object with a material; here it only holds the material.
-    /// </summary>
-    public class Renderer : Component
-    {
-        public Material material;
-    }
+    public Material material;
 }

@@ -1,13 +1,12 @@
 // Stand-in for Unity: only what this game calls.
-namespace UnityEngine
-{
-    /// <summary>
-    /// The clock of the frames the host runs.
-    /// </summary>
-    public static class Time
-    {
-        public static float time { get; internal set; }
+namespace UnityEngine;
 
-        public static float deltaTime { get; internal set; }
-    }
+/// <summary>
+/// The clock of the frames the host runs.
+/// </summary>
+public static class Time
+{
+    public static float time { get; internal set; }
+
+    public static float deltaTime { get; internal set; }
 }

@@ -1,56 +1,55 @@
 // Stand-in for Unity: only what this game calls.
 using System.Collections.Generic;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+/// <summary>
+/// Where a game object is, relative to its parent.
+/// </summary>
+public class Transform : Component
 {
-    /// <summary>
-    /// Where a game object is, relative to its parent.
-    /// </summary>
-    public class Transform : Component
+    public Vector3 localPosition;
+    public Quaternion localRotation = Quaternion.identity;
+    public Vector3 localScale = Vector3.one;
+
+    internal readonly List<Transform> mChildren = new List<Transform>();
+
+    public Transform parent { get; private set; }
+
+    public Vector3 position
     {
-        public Vector3 localPosition;
-        public Quaternion localRotation = Quaternion.identity;
-        public Vector3 localScale = Vector3.one;
+        get => parent == null ? localPosition : parent.TransformPoint(localPosition);
+        set => localPosition = parent == null ? value : parent.InverseTransformPoint(value);
+    }
 
-        internal readonly List<Transform> mChildren = new List<Transform>();
+    public Quaternion rotation
+    {
+        get => parent == null ? localRotation : parent.rotation * localRotation;
+        set => localRotation = parent == null ? value : Quaternion.Inverse(parent.rotation) * value;
+    }
 
-        public Transform parent { get; private set; }
+    public Vector3 forward => rotation * Vector3.forward;
 
-        public Vector3 position
+    public Vector3 TransformPoint(Vector3 point) => position + rotation * Vector3.Scale(localScale, point);
+
+    public Vector3 InverseTransformPoint(Vector3 point)
+    {
+        Vector3 local = Quaternion.Inverse(rotation) * (point - position);
+        return new Vector3(local.x / localScale.x, local.y / localScale.y, local.z / localScale.z);
+    }
+
+    public void SetParent(Transform newParent, bool worldPositionStays = true)
+    {
+        Vector3 oldPosition = position;
+        Quaternion oldRotation = rotation;
+        parent?.mChildren.Remove(this);
+        parent = newParent;
+        newParent?.mChildren.Add(this);
+
+        if (worldPositionStays)
         {
-            get => parent == null ? localPosition : parent.TransformPoint(localPosition);
-            set => localPosition = parent == null ? value : parent.InverseTransformPoint(value);
-        }
-
-        public Quaternion rotation
-        {
-            get => parent == null ? localRotation : parent.rotation * localRotation;
-            set => localRotation = parent == null ? value : Quaternion.Inverse(parent.rotation) * value;
-        }
-
-        public Vector3 forward => rotation * Vector3.forward;
-
-        public Vector3 TransformPoint(Vector3 point) => position + rotation * Vector3.Scale(localScale, point);
-
-        public Vector3 InverseTransformPoint(Vector3 point)
-        {
-            Vector3 local = Quaternion.Inverse(rotation) * (point - position);
-            return new Vector3(local.x / localScale.x, local.y / localScale.y, local.z / localScale.z);
-        }
-
-        public void SetParent(Transform newParent, bool worldPositionStays = true)
-        {
-            Vector3 oldPosition = position;
-            Quaternion oldRotation = rotation;
-            parent?.mChildren.Remove(this);
-            parent = newParent;
-            newParent?.mChildren.Add(this);
-
-            if (worldPositionStays)
-            {
-                position = oldPosition;
-                rotation = oldRotation;
-            }
+            position = oldPosition;
+            rotation = oldRotation;
         }
     }
 }

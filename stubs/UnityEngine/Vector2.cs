@@ -1,20 +1,19 @@
 // Stand-in for Unity: only what this game calls.
-namespace UnityEngine
+namespace UnityEngine;
+
+/// <summary>
+/// A point or direction on a plane.
+/// </summary>
+public struct Vector2
 {
-    /// <summary>
-    /// A point or direction on a plane.
-    /// </summary>
-    public struct Vector2
+    public float x;
+    public float y;
+
+    public Vector2(float x, float y)
     {
-        public float x;
-        public float y;
-
-        public Vector2(float x, float y)
-        {
-            this.x = x;
-            this.y = y;
-        }
-
-        public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
+        this.x = x;
+        this.y = y;
     }
+
+    public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
 }

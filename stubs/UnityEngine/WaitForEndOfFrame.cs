@@ -1,10 +1,9 @@
 // Stand-in for Unity: only what this game calls.
-namespace UnityEngine
+namespace UnityEngine;
+
+/// <summary>
+/// Yielded by a coroutine to go on in the next frame.
+/// </summary>
+public class WaitForEndOfFrame
 {
-    /// <summary>
-    /// Yielded by a coroutine to go on in the next frame.
-    /// </summary>
-    public class WaitForEndOfFrame
-    {
-    }
 }

@@ -1,11 +1,10 @@
 // Stand-in for Unity: only what this game calls.
-namespace UnityEngine.UI
+namespace UnityEngine.UI;
+
+/// <summary>
+/// A picture on the HUD, filled from 0 to 1.
+/// </summary>
+public class Image : Behaviour
 {
-    /// <summary>
-    /// A picture on the HUD, filled from 0 to 1.
-    /// </summary>
-    public class Image : Behaviour
-    {
-        public float fillAmount = 1;
-    }
+    public float fillAmount = 1;
 }

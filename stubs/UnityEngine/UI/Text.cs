@@ -1,11 +1,10 @@
 // Stand-in for Unity: only what this game calls.
-namespace UnityEngine.UI
+namespace UnityEngine.UI;
+
+/// <summary>
+/// A label on the HUD.
+/// </summary>
+public class Text : Behaviour
 {
-    /// <summary>
-    /// A label on the HUD.
-    /// </summary>
-    public class Text : Behaviour
-    {
-        public string text;
-    }
+    public string text;
 }
