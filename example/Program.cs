@@ -11,9 +11,6 @@ namespace GARTADOR
     /// </summary>
     public static class Program
     {
-        private const string Usage = "accepts: N [Name=value ...] [mouse=x,y] | damage <Player0|Player1|Transmitter> <amount>"
-            + " | heal <0|1> <amount> | ammo <0|1> <gun>";
-
         public static void Main()
         {
             CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
@@ -23,7 +20,7 @@ namespace GARTADOR
             {
                 if (!Run(manager, line))
                 {
-                    Console.WriteLine(Usage);
+                    Console.WriteLine("accepts: N [Name=value ...] [mouse=x,y] | damage Player0|Player1|Transmitter N | heal 0|1 N | ammo 0|1 gun");
                 }
 
                 Console.WriteLine(Status(manager));
@@ -60,11 +57,6 @@ namespace GARTADOR
                     }
 
                     return true;
-                }
-
-                if (words.Length != 3)
-                {
-                    return false;
                 }
 
                 float amount = float.Parse(words[2]);

@@ -47,8 +47,8 @@ namespace GARTADOR
             transmitter.FocusParticle = Child(tmc, "FocusParticle", default, false);
             transmitter.CurrentAnimator = tmc.AddComponent<Animator>();
             transmitter.mRenderer = tmc.AddComponent<MeshRenderer>();
-            transmitter.DefaultMat = transmitter.mRenderer.material = new Material { name = "Default" };
-            transmitter.FocusMat = new Material { name = "Focus" };
+            transmitter.DefaultMat = transmitter.mRenderer.material = new Material();
+            transmitter.FocusMat = new Material();
             tmc.AddComponent<AudioSource>();
 
             GameObject enemy = Child(prefabs, "Enemy");
@@ -127,14 +127,14 @@ namespace GARTADOR
 
             player.Controller = controller;
             player.Health = PlayerController.MaxHealth;
-            player.MovementSpeed = 30;
+            player.MovementSpeed = 60;
             player.MaxVelocity = 5;
             player.PlayerColors = new[] { new Color(1, 0.2f, 0.2f), new Color(0.2f, 0.4f, 1) };
             player.MuzzleTrans = Child(body, "Muzzle", new Vector3(0, 1, 1)).transform;
             player.ShellExaust = Child(body, "ShellExaust", new Vector3(0.5f, 1, 0)).transform;
-            player.M1Sfx = new AudioClip { name = "M1" };
-            player.M2Sfx = new AudioClip { name = "M2" };
-            player.HitFleshSfx = new AudioClip { name = "HitFlesh" };
+            player.M1Sfx = new AudioClip();
+            player.M2Sfx = new AudioClip();
+            player.HitFleshSfx = new AudioClip();
             player.Projectiles = new[]
             {
                 new Projectile { CurrentMagazine = 30, MaxMagazine = 30, MagazineAmount = 3, RapidFireCooldown = 0.1f, SpreadAmount = 0.05f, Power = 1000, HasShells = true },
@@ -148,6 +148,8 @@ namespace GARTADOR
                 gun.ProjectilePrefab = bullet;
                 gun.MuzzleFlarePrefab = Child(prefabs, "MuzzleFlare");
                 gun.ShellPrefab = Child(prefabs, "Shell");
+                gun.MuzzleFlarePrefab.tag = "Flare";
+                gun.ShellPrefab.tag = "Shell";
             }
 
             return player;

@@ -27,7 +27,6 @@ namespace GARTADOR
 
         void Start()
         {
-            // Player ids follow the list; each player keeps the controller it was given.
             for (int i = 0; i < Players.Count; i++)
             {
                 Players[i].Init(i, Players[i].Controller);
@@ -37,7 +36,7 @@ namespace GARTADOR
 
         public Vector3 GetPlayerPositionById(int playerId)
         {
-            // A dead or destroyed player is infinitely far away, so it is near nothing.
+            // A dead or destroyed player is near nothing.
             if (Players[playerId] == null || Players[playerId].Health <= 0)
             {
                 return Vector3.positiveInfinity;

@@ -1,4 +1,4 @@
-// Stand-in for Unity: only what this game calls.
+// Stand-in for Unity.
 using System.Collections.Generic;
 
 namespace UnityEngine;
@@ -8,7 +8,7 @@ namespace UnityEngine;
 /// </summary>
 public class Animator : Behaviour
 {
-    private readonly Dictionary<string, bool> mBools = new Dictionary<string, bool>();
+    private readonly Dictionary<string, bool> mBools = new();
 
     public void SetBool(string name, bool value) => mBools[name] = value;
 

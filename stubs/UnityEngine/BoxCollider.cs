@@ -1,4 +1,4 @@
-// Stand-in for Unity: only what this game calls.
+// Stand-in for Unity.
 using System;
 
 namespace UnityEngine;
@@ -11,9 +11,8 @@ public class BoxCollider : Collider
     public Vector3 center;
     public Vector3 size = Vector3.one;
 
-    /// <summary>
-    /// Where along the ray it enters the box (slab test in the box's own space).
-    /// </summary>
+    // Where along the ray it enters the box (slab test in the box's own space; a direction of 0
+    // on an axis gives infinite bounds, which miss unless the origin is between the faces).
     internal bool Raycast(Ray ray, out float distance)
     {
         Vector3 origin = transform.InverseTransformPoint(ray.origin) - center;
@@ -23,18 +22,10 @@ public class BoxCollider : Collider
 
         for (int axis = 0; axis < 3; axis++)
         {
-            float half = size[axis] / 2;
-            float first = (-half - origin[axis]) / direction[axis];
-            float second = (half - origin[axis]) / direction[axis];
-            if (direction[axis] == 0 && Math.Abs(origin[axis]) > half)
-            {
-                far = -1;
-            }
-            else if (direction[axis] != 0)
-            {
-                near = Math.Max(near, Math.Min(first, second));
-                far = Math.Min(far, Math.Max(first, second));
-            }
+            float first = (-size[axis] / 2 - origin[axis]) / direction[axis];
+            float second = (size[axis] / 2 - origin[axis]) / direction[axis];
+            near = Math.Max(near, Math.Min(first, second));
+            far = Math.Min(far, Math.Max(first, second));
         }
 
         distance = near;

@@ -1,4 +1,4 @@
-// Stand-in for Unity: only what this game calls.
+// Stand-in for Unity.
 using System;
 
 namespace UnityEngine;

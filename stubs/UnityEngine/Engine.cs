@@ -1,4 +1,4 @@
-// Stand-in for Unity: only what this game calls.
+// Stand-in for Unity.
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,14 +10,12 @@ namespace UnityEngine;
 /// </summary>
 public static class Engine
 {
-    internal static readonly List<GameObject> Objects = new List<GameObject>();
-    internal static readonly List<(MonoBehaviour Owner, IEnumerator Routine)> Coroutines = new List<(MonoBehaviour, IEnumerator)>();
-    internal static readonly List<(MonoBehaviour Owner, string Method, float Time, float Repeat)> Invokes = new List<(MonoBehaviour, string, float, float)>();
-    internal static readonly List<Object> Destroys = new List<Object>();
+    internal static readonly List<GameObject> Objects = new();
+    internal static readonly List<(MonoBehaviour Owner, IEnumerator Routine)> Coroutines = new();
+    internal static readonly List<(MonoBehaviour Owner, string Method, float Time, float Repeat)> Invokes = new();
+    internal static readonly List<Object> Destroys = new();
 
-    /// <summary>
-    /// Empties the scene and starts the clock again, as loading a new scene does.
-    /// </summary>
+    // Empties the scene and starts the clock again, as loading a new scene does.
     public static void Reset()
     {
         Objects.Clear();
@@ -28,10 +26,8 @@ public static class Engine
         Input.Release();
     }
 
-    /// <summary>
-    /// One frame: Start where due, FixedUpdate, the physics step, Update, due invokes,
-    /// coroutines, then the frame's destroys.
-    /// </summary>
+    // One frame: Start where due, FixedUpdate, the physics step, Update, due invokes, coroutines,
+    // then the frame's destroys.
     public static void RunFrame(float deltaTime)
     {
         Time.deltaTime = deltaTime;
@@ -58,10 +54,7 @@ public static class Engine
                     Invokes.Add((invoke.Owner, invoke.Method, invoke.Time + invoke.Repeat, invoke.Repeat));
                 }
 
-                if (invoke.Owner.gameObject.activeInHierarchy)
-                {
-                    invoke.Owner.Call(invoke.Method);
-                }
+                invoke.Owner.Call(invoke.Method);
             }
         }
 
@@ -86,17 +79,11 @@ public static class Engine
 
     private static void Remove(Object target)
     {
-        target.mDestroyed = true;
-        if (target is GameObject gameObject)
-        {
-            Objects.Remove(gameObject);
-            gameObject.transform.parent?.mChildren.Remove(gameObject.transform);
-            gameObject.mComponents.ForEach(component => component.mDestroyed = true);
-            gameObject.transform.mChildren.ToList().ForEach(child => Remove(child.gameObject));
-        }
-        else if (target is Component component)
-        {
-            component.gameObject.mComponents.Remove(component);
-        }
+        GameObject gameObject = target as GameObject ?? ((Component)target).gameObject;
+        gameObject.mDestroyed = true;
+        Objects.Remove(gameObject);
+        gameObject.transform.parent?.mChildren.Remove(gameObject.transform);
+        gameObject.mComponents.ForEach(component => component.mDestroyed = true);
+        gameObject.transform.mChildren.ToList().ForEach(child => Remove(child.gameObject));
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity: only what this game calls.
+// Stand-in for Unity.
 using System.Collections.Generic;
 
 namespace UnityEngine;
@@ -10,7 +10,7 @@ public class GameObject : Object
 {
     public string tag = "Untagged";
 
-    internal readonly List<Component> mComponents = new List<Component>();
+    internal readonly List<Component> mComponents = new();
 
     private bool mActive = true;
 
@@ -28,9 +28,7 @@ public class GameObject : Object
 
     public bool activeInHierarchy => mActive && !mDestroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
-    /// <summary>
-    /// Wakes the behaviours that become active for the first time.
-    /// </summary>
+    // Wakes the behaviours that become active for the first time.
     public void SetActive(bool value)
     {
         mActive = value;

@@ -1,4 +1,4 @@
-// Stand-in for Unity: only what this game calls.
+// Stand-in for Unity.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -10,9 +10,9 @@ namespace UnityEngine;
 /// </summary>
 public static class Input
 {
-    private static readonly Dictionary<string, float> mAxes = new Dictionary<string, float>();
-    private static HashSet<string> mHeld = new HashSet<string>();
-    private static HashSet<string> mPressed = new HashSet<string>();
+    private static readonly Dictionary<string, float> mAxes = new();
+    private static HashSet<string> mHeld = new();
+    private static HashSet<string> mPressed = new();
 
     public static Vector3 mousePosition { get; set; }
 
@@ -20,9 +20,7 @@ public static class Input
 
     public static bool GetButton(string buttonName) => GetAxis(buttonName) != 0;
 
-    /// <summary>
-    /// True only on the first frame the button is held.
-    /// </summary>
+    // True only on the first frame the button is held.
     public static bool GetButtonDown(string buttonName) => mPressed.Contains(buttonName);
 
     public static void Set(string name, float value) => mAxes[name] = value;

@@ -1,4 +1,4 @@
-// Stand-in for Unity: only what this game calls.
+// Stand-in for Unity.
 using System.Collections;
 using System.Reflection;
 
@@ -13,9 +13,7 @@ public class MonoBehaviour : Behaviour
     internal bool mAwoken;
     internal bool mStarted;
 
-    /// <summary>
-    /// Runs the routine to its first yield now, and on from there once a frame.
-    /// </summary>
+    // Runs the routine to its first yield now, and on from there once a frame.
     public void StartCoroutine(IEnumerator routine)
     {
         if (routine.MoveNext())

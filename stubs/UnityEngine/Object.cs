@@ -1,4 +1,4 @@
-// Stand-in for Unity: only what this game calls.
+// Stand-in for Unity.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -23,15 +23,11 @@ public class Object
 
     public static bool operator !=(Object a, Object b) => !(a == b);
 
-    /// <summary>
-    /// Destroys the object at the end of the frame.
-    /// </summary>
+    // Destroys the object at the end of the frame.
     public static void Destroy(Object obj) => Engine.Destroys.Add(obj);
 
-    /// <summary>
-    /// Copies the original's game object with its components, their fields and its children;
-    /// references inside the copy point to the copy.
-    /// </summary>
+    // Copies the original's game object with its components, their fields and its children;
+    // references inside the copy point to the copy.
     public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent = null) where T : Object
     {
         GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;

@@ -1,4 +1,4 @@
-// Stand-in for Unity: only what this game calls.
+// Stand-in for Unity.
 namespace UnityEngine;
 
 /// <summary>
@@ -6,9 +6,7 @@ namespace UnityEngine;
 /// </summary>
 public static class Physics
 {
-    /// <summary>
-    /// Finds the nearest enabled box the ray meets.
-    /// </summary>
+    // Finds the nearest enabled box the ray meets.
     public static bool Raycast(Ray ray, out RaycastHit hitInfo)
     {
         hitInfo = new RaycastHit { distance = float.PositiveInfinity };

@@ -1,4 +1,4 @@
-// Stand-in for Unity: only what this game calls.
+// Stand-in for Unity.
 using System;
 using Numeric = System.Numerics.Quaternion;
 
@@ -25,9 +25,7 @@ public struct Quaternion
         return new Quaternion(Numeric.CreateFromYawPitchRoll(y * toRadians, x * toRadians, z * toRadians));
     }
 
-    /// <summary>
-    /// Turns forward (z) onto the given direction, keeping y up.
-    /// </summary>
+    // Turns forward (z) onto the given direction, keeping y up.
     public static Quaternion LookRotation(Vector3 forward)
     {
         float yaw = MathF.Atan2(forward.x, forward.z);

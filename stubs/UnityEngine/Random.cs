@@ -1,4 +1,4 @@
-// Stand-in for Unity: only what this game calls.
+// Stand-in for Unity.
 using System;
 
 namespace UnityEngine;
@@ -10,14 +10,10 @@ public static class Random
 {
     private static readonly System.Random mRandom = new System.Random();
 
-    /// <summary>
-    /// From min up to, but not including, max.
-    /// </summary>
+    // From min up to, but not including, max.
     public static int Range(int min, int max) => mRandom.Next(min, max);
 
-    /// <summary>
-    /// From min to max, both included.
-    /// </summary>
+    // From min to max, both included.
     public static float Range(float min, float max) => min + (float)mRandom.NextDouble() * (max - min);
 
     public static Vector2 insideUnitCircle

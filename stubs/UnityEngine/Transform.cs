@@ -1,4 +1,4 @@
-// Stand-in for Unity: only what this game calls.
+// Stand-in for Unity.
 using System.Collections.Generic;
 
 namespace UnityEngine;
@@ -12,7 +12,7 @@ public class Transform : Component
     public Quaternion localRotation = Quaternion.identity;
     public Vector3 localScale = Vector3.one;
 
-    internal readonly List<Transform> mChildren = new List<Transform>();
+    internal readonly List<Transform> mChildren = new();
 
     public Transform parent { get; private set; }
 
@@ -30,13 +30,10 @@ public class Transform : Component
 
     public Vector3 forward => rotation * Vector3.forward;
 
-    public Vector3 TransformPoint(Vector3 point) => position + rotation * Vector3.Scale(localScale, point);
+    // Scale is only held, so points turn and move with the transform.
+    public Vector3 TransformPoint(Vector3 point) => position + rotation * point;
 
-    public Vector3 InverseTransformPoint(Vector3 point)
-    {
-        Vector3 local = Quaternion.Inverse(rotation) * (point - position);
-        return new Vector3(local.x / localScale.x, local.y / localScale.y, local.z / localScale.z);
-    }
+    public Vector3 InverseTransformPoint(Vector3 point) => Quaternion.Inverse(rotation) * (point - position);
 
     public void SetParent(Transform newParent, bool worldPositionStays = true)
     {
