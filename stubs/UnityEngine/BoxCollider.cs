@@ -11,8 +11,7 @@ public class BoxCollider : Collider
     public Vector3 center;
     public Vector3 size = Vector3.one;
 
-    // Where along the ray it enters the box (slab test in the box's own space; a direction of 0
-    // on an axis gives infinite bounds, which miss unless the origin is between the faces).
+    // Slab test in the box's space; an axis the ray runs along gives infinite bounds.
     internal bool Raycast(Ray ray, out float distance)
     {
         Vector3 origin = transform.InverseTransformPoint(ray.origin) - center;

@@ -6,7 +6,6 @@ namespace UnityEngine;
 /// </summary>
 public static class Physics
 {
-    // Finds the nearest enabled box the ray meets.
     public static bool Raycast(Ray ray, out RaycastHit hitInfo)
     {
         hitInfo = new RaycastHit { distance = float.PositiveInfinity };

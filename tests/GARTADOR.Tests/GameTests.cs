@@ -105,7 +105,7 @@ namespace GARTADOR.Tests
             Play("1 S_K=1");
             Assert.Equal(("M2", "8/8"), (Hud0.WeaponText.text, Hud0.AmmoText.text));
             Play("40 Fire_K=1");
-            Assert.Equal(("7/8", P0.M2Sfx), (Hud0.AmmoText.text, P0.GetComponent<AudioSource>().lastOneShot));
+            Assert.Equal(("7/8", P0.M2Sfx, 0), (Hud0.AmmoText.text, P0.GetComponent<AudioSource>().lastOneShot, Tagged("Shell").Length));
             Play("1 S_K=1");
             Assert.Equal("M1", Hud0.WeaponText.text);
         }
@@ -118,9 +118,10 @@ namespace GARTADOR.Tests
             P0.GiveHealth(50);
             Assert.Equal(PlayerController.MaxHealth, P0.Health);
             P0.GiveDamage(100);
-            P0.GiveDamage(10);
-            Assert.Equal(0, P0.Health);
             Assert.True(!P0.GetComponent<Collider>().enabled && P0.GetComponent<Rigidbody>().isKinematic);
+            P0.GetComponent<AudioSource>().lastOneShot = null;
+            P0.GiveDamage(10);
+            Assert.Null(P0.GetComponent<AudioSource>().lastOneShot);
             Play("230");
             Assert.True(P0 != null && P0.transform.position.y < -3);
             P1.transform.position = new Vector3(0, -5.1f, 0);
@@ -198,6 +199,9 @@ namespace GARTADOR.Tests
         {
             Play("610");
             Assert.Equal(4, Tagged("Respawn").Sum(spawner => EnemiesNear(spawner.transform)));
+            Transmitter.CurrentLevel = 2;
+            Play("310");
+            Assert.Equal(6, Tagged("Respawn").Sum(spawner => EnemiesNear(spawner.transform)));
             var counts = new int[5];
             for (int i = 0; i < 60; i++)
             {
