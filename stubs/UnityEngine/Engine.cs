@@ -13,7 +13,7 @@ public static class Engine
     internal static readonly List<GameObject> Objects = new();
     internal static readonly List<(MonoBehaviour Owner, IEnumerator Routine)> Coroutines = new();
     internal static readonly List<(MonoBehaviour Owner, string Method, float Time, float Repeat)> Invokes = new();
-    internal static readonly List<Object> Destroys = new();
+    internal static readonly List<GameObject> Destroys = new();
 
     // Empties the scene and starts the clock again, as loading a new scene does.
     public static void Reset()
@@ -77,9 +77,8 @@ public static class Engine
 
     private static List<MonoBehaviour> Running() => Live<MonoBehaviour>().FindAll(behaviour => behaviour.enabled && behaviour.mAwoken);
 
-    private static void Remove(Object target)
+    private static void Remove(GameObject gameObject)
     {
-        GameObject gameObject = target as GameObject ?? ((Component)target).gameObject;
         gameObject.mDestroyed = true;
         Objects.Remove(gameObject);
         gameObject.transform.parent?.mChildren.Remove(gameObject.transform);

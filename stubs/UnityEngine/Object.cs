@@ -23,8 +23,8 @@ public class Object
 
     public static bool operator !=(Object a, Object b) => !(a == b);
 
-    // Destroys the object at the end of the frame.
-    public static void Destroy(Object obj) => Engine.Destroys.Add(obj);
+    // Destroys the game object at the end of the frame (the game destroys no lone components).
+    public static void Destroy(Object obj) => Engine.Destroys.Add((GameObject)obj);
 
     // Copies the original's game object with its components, their fields and its children;
     // references inside the copy point to the copy.
