@@ -143,13 +143,15 @@ namespace GARTADOR
             GameObject bullet = Child(prefabs, "Bullet");
             bullet.tag = "Projectile";
             bullet.AddComponent<Rigidbody>();
+            GameObject flare = Child(prefabs, "MuzzleFlare");
+            flare.tag = "Flare";
+            GameObject shell = Child(prefabs, "Shell");
+            shell.tag = "Shell";
             foreach (Projectile gun in player.Projectiles)
             {
                 gun.ProjectilePrefab = bullet;
-                gun.MuzzleFlarePrefab = Child(prefabs, "MuzzleFlare");
-                gun.ShellPrefab = Child(prefabs, "Shell");
-                gun.MuzzleFlarePrefab.tag = "Flare";
-                gun.ShellPrefab.tag = "Shell";
+                gun.MuzzleFlarePrefab = flare;
+                gun.ShellPrefab = shell;
             }
 
             return player;
