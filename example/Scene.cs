@@ -6,7 +6,7 @@ namespace GARTADOR
 {
     /// <summary>
     /// Builds the objects the game's scene would hold, joined as the editor joins them, under an
-    /// inactive root, then activates it so the engine wakes them. Prefabs stay out of the scene.
+    /// inactive root, then activates it and runs its first frame. Prefabs stay out of the scene.
     /// </summary>
     public static class Scene
     {
@@ -84,6 +84,7 @@ namespace GARTADOR
             };
 
             root.SetActive(true);
+            Engine.RunFrame(1 / 60f);
             return manager;
         }
 

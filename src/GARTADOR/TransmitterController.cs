@@ -111,7 +111,7 @@ namespace GARTADOR
         {
             CurrentHealthBar.UpdateHealth(-damage);
 
-            if (!CurrentHealthBar.IsAlive)
+            if (IsActive && !CurrentHealthBar.IsAlive)
             {
                 DestroyTransmitter();
             }

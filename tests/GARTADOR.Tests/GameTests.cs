@@ -7,16 +7,11 @@ using Xunit;
 namespace GARTADOR.Tests
 {
     /// <summary>
-    /// The game's jobs, each on a new load of the example's scene after its first frame.
+    /// The game's jobs, each on a new load of the example's scene.
     /// </summary>
     public class GameTests
     {
         private readonly GameManager mGame = Scene.Load();
-
-        public GameTests()
-        {
-            Play("1");
-        }
 
         private PlayerController P0 => mGame.Players[0];
         private PlayerController P1 => mGame.Players[1];
@@ -186,10 +181,11 @@ namespace GARTADOR.Tests
             Assert.Equal(0.6f, Transmitter.CurrentHealthBar.FillSprite.localScale.x, 3);
             Transmitter.Charge(1);
             Play("damage Transmitter 60");
+            Play("damage Transmitter 1");
             Assert.True(Transmitter.BigExplosion.activeSelf && Transmitter.BigExplosion.transform.parent == null);
             Assert.True(Transmitter.GetComponent<AudioSource>().isPlaying);
             Play("250");
-            Assert.False(mGame.Transmitter.activeSelf);
+            Assert.Equal((false, -2), (mGame.Transmitter.activeSelf, (int)mGame.Transmitter.transform.position.y));
             Assert.Equal(1, Bar.CurrentAmount);
             Assert.True(InGameUI.Instance.FailedText.activeSelf);
         }
