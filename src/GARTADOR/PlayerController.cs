@@ -386,7 +386,7 @@ namespace GARTADOR
         {
             Projectile p = Projectiles[mActiveGun];
             // Prefabs are rotated -90 degrees around Y to line them up with the muzzle.
-            GameObject flare = (GameObject)Instantiate(p.MuzzleFlarePrefab, MuzzleTrans.position,
+            Instantiate(p.MuzzleFlarePrefab, MuzzleTrans.position,
                             MuzzleTrans.rotation * Quaternion.Euler(0, -90, 0), MuzzleTrans);
 
             if (p.HasShells)
@@ -396,7 +396,7 @@ namespace GARTADOR
                     );
             }
 
-            GameObject obj = (GameObject)Instantiate(p.ProjectilePrefab, MuzzleTrans.position,
+            GameObject obj = Instantiate(p.ProjectilePrefab, MuzzleTrans.position,
                             MuzzleTrans.rotation * Quaternion.Euler(0, -90, 0));
             
             Rigidbody prb = obj.GetComponent<Rigidbody>();

@@ -60,7 +60,7 @@ namespace GARTADOR
             Vector2 randomPoint = Random.insideUnitCircle * Radius;
             Vector3 newSpawnPos = new Vector3(randomPoint.x, 0, randomPoint.y);
 
-            GameObject enemy = (GameObject)Instantiate(Prefabs[prefabIndex], transform.position + newSpawnPos, Quaternion.identity);
+            Instantiate(Prefabs[prefabIndex], transform.position + newSpawnPos, Quaternion.identity);
         }
     }
 }
