@@ -35,7 +35,7 @@ namespace GARTADOR
             FillSprite.localScale = new Vector3(Percentage, 1, 1);
 
             // Counts as full above 99 %, so small float gaps at the clamp still finish the level.
-            isFull = (Percentage > 0.99f) ? true : false;
+            isFull = Percentage > 0.99f;
 
 
         }
