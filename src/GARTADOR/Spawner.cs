@@ -14,7 +14,7 @@ namespace GARTADOR
         public GameObject[] Prefabs;
         public float Radius;
         public float SpawnTimer;
-        private float _nextSpawnTime;
+        private float _lastSpawnTime;
 
         // Start is called before the first frame update
         void Start()
@@ -22,7 +22,7 @@ namespace GARTADOR
             if (SelfSpawner)
             {
                 Spawn();
-                _nextSpawnTime = Time.time;
+                _lastSpawnTime = Time.time;
             }
         }
 
@@ -32,10 +32,10 @@ namespace GARTADOR
             int currentTransmitterLevel = GameManager.instance.Transmitter.GetComponent<TransmitterController>().CurrentLevel;
             // The interval shrinks as the transmitter levels up: SpawnTimer 10 at level 2 gives
             // one spawn every 5 s.
-            if (Time.time - _nextSpawnTime > SpawnTimer/currentTransmitterLevel && SelfSpawner)
+            if (Time.time - _lastSpawnTime > SpawnTimer/currentTransmitterLevel && SelfSpawner)
             {
                 Spawn();
-                _nextSpawnTime = Time.time;
+                _lastSpawnTime = Time.time;
             }
 
         }
