@@ -53,7 +53,7 @@ namespace GARTADOR
 
                     for (int i = 0; i < frames; i++)
                     {
-                        Engine.RunFrame(1 / 60f);
+                        Engine.RunFrame(Scene.FrameTime);
                     }
 
                     return true;

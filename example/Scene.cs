@@ -10,6 +10,8 @@ namespace GARTADOR
     /// </summary>
     public static class Scene
     {
+        public const float FrameTime = 1 / 60f;
+
         public static GameManager Load()
         {
             Engine.Reset();
@@ -84,7 +86,7 @@ namespace GARTADOR
             };
 
             root.SetActive(true);
-            Engine.RunFrame(1 / 60f);
+            Engine.RunFrame(FrameTime);
             return manager;
         }
 
